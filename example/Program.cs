@@ -99,6 +99,8 @@ public static class Program
         var c = player.GetComponent<PlayerController>();
         Console.WriteLine($"Player speed={c.speed} holding={c.isHolding} " +
             $"animator={c.animator.GetBool("isHolding")} mark={player.GetComponent<Image>().enabled}");
+        var source = GameObject.Find("SoundManager").GetComponent<AudioSource>();
+        Console.WriteLine($"Sound last={source.lastPlayed?.name ?? "-"} playing={source.isPlaying}");
     }
 
     static GameObject Make(string name, float x, float y, float z, string tag = "Untagged")

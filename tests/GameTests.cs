@@ -91,4 +91,18 @@ public class GameTests
         Run("press Interaction2", "wait 0.5");
         At(heavy, 5f, 2f, 0f);
     }
+
+    [Fact]
+    public void SoundsPlayByNameAndWalkWaitsForSilence()
+    {
+        var source = GameObject.Find("SoundManager").GetComponent<AudioSource>();
+        Run("sound jingle", "sound walk");
+        Assert.Equal(("jingle_bells", true), (source.lastPlayed.name, source.isPlaying));
+        Run("wait 1.1", "sound walk");
+        Assert.Equal("snow_walking", source.lastPlayed.name);
+        Run("sound stop");
+        Assert.False(source.isPlaying);
+        Run("sound snowball", "sound other");
+        Assert.Equal("snowball", source.lastPlayed.name);
+    }
 }
