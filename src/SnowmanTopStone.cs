@@ -83,7 +83,6 @@ public class SnowmanTopStone : MonoBehaviour
         }
         else if (other.gameObject.CompareTag("MiddleStone"))
         {
-            // OnTriggerExit never resets this flag.
             middleStoneIsNear = true;
         }
     }
@@ -99,6 +98,10 @@ public class SnowmanTopStone : MonoBehaviour
         {
             isNear = false;
             player.GetComponent<PlayerController>().HideMark();
+        }
+        else if (other.gameObject.CompareTag("MiddleStone"))
+        {
+            middleStoneIsNear = false;
         }
     }
 

@@ -105,4 +105,20 @@ public class GameTests
         Run("sound snowball", "sound other");
         Assert.Equal("snowball", source.lastPlayed.name);
     }
+
+    [Fact]
+    public void TopBallIsPutOnTheSnowmanOnlyNearBothStones()
+    {
+        var top = GameObject.Find("SnowmanTop");
+        Run("enter SnowmanTop Player", "press Interaction", "wait 0.1");
+        Assert.Equal((0f, true), (controller.speed, controller.isHolding));
+        Run("wait 0.7");
+        At(top, 0f, 1f, 0.5f);
+        Run("enter SnowmanTop MiddleStone", "exit SnowmanTop MiddleStone", "enter SnowmanTop HeavyStone");
+        Run("press Interaction", "wait 1");
+        Assert.Equal("PickUpItemPosition", top.transform.parent.gameObject.name);
+        Run("enter SnowmanTop MiddleStone", "press Interaction", "wait 1");
+        At(top, 4f, 1.5f, 4f);
+        Assert.Equal((1.5f, false, null), (controller.speed, controller.isHolding, top.transform.parent));
+    }
 }
