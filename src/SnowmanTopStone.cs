@@ -30,7 +30,6 @@ public class SnowmanTopStone : MonoBehaviour
     {
         heavyStoneIsNear = false;
         middleStoneIsNear = false;
-        isHeavy = false;
         isNear = false;
     }
 
@@ -45,7 +44,6 @@ public class SnowmanTopStone : MonoBehaviour
             !player.GetComponent<PlayerController>().isHolding)
         {
             Debug.Log("ShowMeYOurAss");
-            isTaken = true;
             PickUp();
         }
         else if (Input.GetButtonDown("Interaction") && isTaken && player.GetComponent<PlayerController>().isHolding &&
@@ -118,13 +116,14 @@ public class SnowmanTopStone : MonoBehaviour
     private IEnumerator PickUpC()
     {
         // isHolding is set before the wait, so another press during the wait cannot start a second
-        // pick-up.
+        // pick-up; isTaken only after it, so that press cannot start a put-down either.
         player.GetComponent<PlayerController>().isHolding = true;
         player.GetComponent<PlayerController>().speed = 0f;
         player.GetComponent<PlayerController>().animator.SetBool("isHolding", true);
 
         // The player stays at speed 0 for 0.667 s. Only then does the ball move to the hand.
         yield return new WaitForSeconds(0.667f);
+        isTaken = true;
 
         transform.position = pickUpPosition.transform.position;
         transform.parent = pickUpPosition.transform;

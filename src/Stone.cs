@@ -122,9 +122,9 @@ public class Stone : MonoBehaviour
         player.GetComponent<PlayerController>().speed = 0;
         player.GetComponent<PlayerController>().animator.SetBool("isHolding", true);
         gameObject.tag = "LightStone";
-        player.GetComponent<PlayerController>().possibleToPut = true;
         
         yield return new WaitForSeconds(0.667f);
+        player.GetComponent<PlayerController>().possibleToPut = true;
         transform.position = pickUpPosition.transform.position;
         transform.parent = pickUpPosition.transform;
         player.GetComponent<PlayerController>().speed = 1.5f;

@@ -48,7 +48,7 @@ public class GameTests
         Assert.Equal((0f, true, true), (controller.speed, controller.isHolding, controller.animator.GetBool("isHolding")));
         Assert.Equal(("LightStone", false), (stone.tag, stone.GetComponent<Collider>().enabled));
         At(stone, 2f, 0f, 2f);
-        Run("wait 0.7");
+        Run("press Interaction", "wait 0.7");
         Assert.Equal("PickUpItemPosition", stone.transform.parent.gameObject.name);
         At(stone, 0f, 1f, 0.5f);
         Run("axis Horizontal 1", "wait 1");
@@ -120,5 +120,7 @@ public class GameTests
         Run("enter SnowmanTop MiddleStone", "press Interaction", "wait 1");
         At(top, 4f, 1.5f, 4f);
         Assert.Equal((1.5f, false, null), (controller.speed, controller.isHolding, top.transform.parent));
+        Run("press Interaction", "wait 0.1", "press Interaction", "wait 1");
+        Assert.True(controller.isHolding);
     }
 }
