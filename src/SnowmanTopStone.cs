@@ -52,7 +52,7 @@ public class SnowmanTopStone : MonoBehaviour
             Debug.Log("Into Put");
             transform.parent = null;
             isTaken = false;
-            PootDown();
+            PutDown();
         }
     }
 
@@ -108,9 +108,9 @@ public class SnowmanTopStone : MonoBehaviour
         StartCoroutine(PickUpC());
     }
 
-    public void PootDown()
+    public void PutDown()
     {
-        StartCoroutine(PootDownC());
+        StartCoroutine(PutDownC());
     }
 
     private IEnumerator PickUpC()
@@ -131,7 +131,7 @@ public class SnowmanTopStone : MonoBehaviour
         player.GetComponent<PlayerController>().speed = 1.5f;
     }
 
-    private IEnumerator PootDownC()
+    private IEnumerator PutDownC()
     {
         player.GetComponent<PlayerController>().speed = 0f;
 

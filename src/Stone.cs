@@ -84,7 +84,7 @@ public class Stone : MonoBehaviour
             transform.parent = null;
             isTaken = false;
 
-            PootDown();
+            PutDown();
         }
 
         // Only heavy stones ever set isNear2, and a stone being carried is never handed to the
@@ -101,9 +101,9 @@ public class Stone : MonoBehaviour
         StartCoroutine(PickUpC());
     }
     
-    public void PootDown()
+    public void PutDown()
     {
-        StartCoroutine(PootDownC());
+        StartCoroutine(PutDownC());
     }
 
     private void stonePuter()
@@ -130,7 +130,7 @@ public class Stone : MonoBehaviour
         player.GetComponent<PlayerController>().speed = 1.5f;
     }
     
-    IEnumerator PootDownC()
+    IEnumerator PutDownC()
     {
         player.GetComponent<PlayerController>().speed = 0;
         player.GetComponent<PlayerController>().animator.SetBool("isHolding", false);
