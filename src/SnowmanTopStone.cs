@@ -56,7 +56,7 @@ public class SnowmanTopStone : MonoBehaviour
         }
     }
 
-    private void stonePuter()
+    private void PlaceStone()
     { 
         // Stacks the ball on the last HeavyStone entered. For example, a stone at (2, 0, 5) with
         // height 1.2 gives (2, 1.2, 5).
@@ -139,7 +139,7 @@ public class SnowmanTopStone : MonoBehaviour
 
         yield return new WaitForSeconds(0.667f);
 
-        stonePuter();
+        PlaceStone();
         player.GetComponent<PlayerController>().speed = 1.5f;
         // Cleared only after the ball is placed, so no new pick-up can begin during the wait.
         player.GetComponent<PlayerController>().isHolding = false;

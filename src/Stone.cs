@@ -106,7 +106,7 @@ public class Stone : MonoBehaviour
         StartCoroutine(PutDownC());
     }
 
-    private void stonePuter()
+    private void PlaceStone()
     {
         gameObject.GetComponent<Transform>().position = player.GetComponent<PlayerController>().stonePuter.transform.position;
     }
@@ -135,7 +135,7 @@ public class Stone : MonoBehaviour
         player.GetComponent<PlayerController>().speed = 0;
         player.GetComponent<PlayerController>().animator.SetBool("isHolding", false);
         yield return new WaitForSeconds(0.667f);
-        stonePuter();
+        PlaceStone();
         // Once set down the stone is retagged and treated as a fence, and the player can move and
         // pick up again.
         gameObject.tag = "Fence";
