@@ -60,7 +60,7 @@ public class SnowmanTopStone : MonoBehaviour
     { 
         // Stacks the ball on the last HeavyStone entered. For example, a stone at (2, 0, 5) with
         // height 1.2 gives (2, 1.2, 5).
-        gameObject.GetComponent<Transform>().position = heavyStoneTransform.position + new Vector3(0f, height, 0f);
+        transform.position = heavyStoneTransform.position + new Vector3(0f, height, 0f);
     }
 
     private void OnTriggerEnter(Collider other)

@@ -108,7 +108,7 @@ public class Stone : MonoBehaviour
 
     private void PlaceStone()
     {
-        gameObject.GetComponent<Transform>().position = player.GetComponent<PlayerController>().stonePuter.transform.position;
+        transform.position = player.GetComponent<PlayerController>().stonePuter.transform.position;
     }
     
     
